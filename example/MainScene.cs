@@ -66,10 +66,17 @@ public class MainScene {
 	public GameObject Place(string name, string tag, float column, float row, float width, float height) {
 		GameObject o = new GameObject(name);
 		o.tag = tag;
-		Vector3 p = camera.camera.ScreenToWorldPoint(ScreenPoint(column, row));
-		o.transform.position = new Vector3(p.x, p.y, 0);
+		o.transform.position = World(column, row);
 		o.AddComponent<Collider2D>().size = new Vector2(width * grid.cameraUnit, height * grid.cameraUnit);
 		return o;
+	}
+
+	/// <summary>
+	/// The centre of a cell in world units, at z 0.
+	/// </summary>
+	public Vector3 World(float column, float row) {
+		Vector3 p = camera.camera.ScreenToWorldPoint(ScreenPoint(column, row));
+		return new Vector3(p.x, p.y, 0);
 	}
 
 	/// <summary>
@@ -85,7 +92,7 @@ public class MainScene {
 	/// nothing moves.
 	/// </summary>
 	public void Swipe(Transform target, float dx, float dy) {
-		Vector3 corner = camera.camera.ScreenToWorldPoint(ScreenPoint(0, 0));
+		Vector3 corner = World(0, 0);
 		float column = (target.position.x - corner.x) / grid.cameraUnit;
 		float row = (target.position.y - corner.y) / grid.cameraUnit;
 		Host.MouseDown(ScreenPoint(column, row));
