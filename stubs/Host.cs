@@ -12,6 +12,7 @@ namespace UnityEngine {
 		public const float deltaTime = 0.02f;
 		public static string openedURL;
 		public static bool quit;
+		internal static string levelToLoad;
 
 		internal static double time;
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -63,7 +64,7 @@ namespace UnityEngine {
 			time = 0;
 			openedURL = null;
 			quit = false;
-			Application.loadedLevelName = null;
+			Application.loadedLevelName = levelToLoad = null;
 			Input.mousePosition = Vector3.zero;
 			Social.Reset();
 			GooglePlayGames.PlayGamesPlatform.activated = false;
@@ -72,7 +73,8 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// One frame: new components' Awake and Start, FixedUpdate, triggers, due Invokes, Update,
-		/// due coroutines, LateUpdate, destroys. The input set before it holds for this frame only.
+		/// due coroutines, LateUpdate, destroys, a level load. The input set before it holds for this
+		/// frame only.
 		/// </summary>
 		public static void Frame() {
 			time += deltaTime;
@@ -94,11 +96,16 @@ namespace UnityEngine {
 				else o.destroyed = true;
 			}
 			destroys.Clear();
+			if(levelToLoad != null) {
+				Application.loadedLevelName = levelToLoad;
+				levelToLoad = null;
+				foreach(GameObject o in objects.FindAll(o => !o.keep)) Remove(o);
+			}
 			Input.keyDown = null;
 			Input.mouseDown = Input.mouseUp = false;
 		}
 
-		internal static void Remove(GameObject o) {
+		static void Remove(GameObject o) {
 			o.destroyed = true;
 			foreach(Component c in o.components) c.destroyed = true;
 			objects.Remove(o);

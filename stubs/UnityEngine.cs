@@ -300,14 +300,11 @@ namespace UnityEngine {
 		public static string loadedLevelName { get; internal set; }
 
 		/// <summary>
-		/// Keeps the level's name and removes every object not kept by DontDestroyOnLoad. The
-		/// scene's own objects are the host's to build.
+		/// At the end of the frame, keeps the level's name and removes every object not kept by
+		/// DontDestroyOnLoad. The scene's own objects are the host's to build.
 		/// </summary>
 		public static void LoadLevel(string name) {
-			loadedLevelName = name;
-			foreach(GameObject o in Host.objects.FindAll(o => !o.keep)) {
-				Host.Remove(o);
-			}
+			Host.levelToLoad = name;
 		}
 
 		public static void OpenURL(string url) {

@@ -28,6 +28,14 @@ public class JobTests {
 		}
 	}
 
+	// Runs frames until the condition holds, failing after 500 frames.
+	internal static void Until(System.Func<bool> condition) {
+		for(int i = 0; !condition(); i++) {
+			Assert.True(i < 500, "timed out");
+			Host.Frame();
+		}
+	}
+
 	internal static void Near(Vector3 expected, Vector3 actual) {
 		Assert.True((expected - actual).x * (expected - actual).x + (expected - actual).y * (expected - actual).y + (expected - actual).z * (expected - actual).z < 1e-6f, expected + " != " + actual);
 	}
@@ -67,6 +75,7 @@ public class JobTests {
 		Host.Frame();
 		Assert.Equal("TournamentSheet", Application.loadedLevelName);
 		menu.play();
+		Host.Frame();
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("loadLevel"));
 	}
@@ -84,15 +93,19 @@ public class JobTests {
 		Near(Vector3.zero, scene.game.fakeBanner.localPosition);
 	}
 
-	[Fact]
-	public void SwipeRightCountsAPass() {
-		MainScene scene = Stage(0, 2, 4, 2);
+	[Theory]
+	[InlineData(-1, 0, 1)]
+	[InlineData(0, 1, 2)]
+	[InlineData(1, 0, 3)]
+	[InlineData(0, -1, 4)]
+	public void SwipeSetsTheDirectionAndCountsAPass(int dx, int dy, int direction) {
+		MainScene scene = Stage(1, 2, 4, 2);
 		Host.Frame();
-		Host.MouseDown(scene.ScreenPoint(0, 2));
+		Host.MouseDown(scene.ScreenPoint(1, 2));
 		Host.Frame();
-		Host.MouseUp(scene.ScreenPoint(1, 2));
+		Host.MouseUp(scene.ScreenPoint(1 + dx, 2 + dy));
 		Host.Frame();
-		Assert.Equal(3, scene.player.direction);
+		Assert.Equal(direction, scene.player.direction);
 		Assert.Equal(1, scene.game.numPasses);
 		Assert.Equal("PASSES - 1", scene.game.passes.GetComponent<UILabel>().text);
 	}
@@ -103,9 +116,7 @@ public class JobTests {
 		Host.Frame();
 		Vector3 ballStart = scene.ball.transform.position;
 		scene.player.direction = 3;
-		while(scene.ball.direction == 0) {
-			Host.Frame();
-		}
+		Until(() => scene.ball.direction != 0);
 		Assert.Equal(3, scene.ball.direction);
 		Assert.Equal(0, scene.player.direction);
 		Assert.True(scene.player.audio.isPlaying);
@@ -121,9 +132,7 @@ public class JobTests {
 		scene.keep.transform.position = scene.World(2, 0);
 		Host.Frame();
 		scene.player.direction = 2;
-		while(!scene.ball.fly) {
-			Host.Frame();
-		}
+		Until(() => scene.ball.fly);
 		Assert.False(scene.ball.collider2D.enabled);
 		Frames(24);
 		Assert.True(scene.ball.fly);
@@ -142,9 +151,7 @@ public class JobTests {
 		scene.game.stars[0].transform.localScale = new Vector3(2, 2, 1);
 		Host.Frame();
 		scene.player.direction = 3;
-		while(!scene.game.goaled) {
-			Host.Frame();
-		}
+		Until(() => scene.game.goaled);
 		Assert.Equal(3, PlayerPrefs.GetInt("stars1-1"));
 		Near(scene.keep.transform.position, new Vector3(scene.ball.transform.position.x, scene.ball.transform.position.y, 0));
 		Assert.True(scene.ball.audio.isPlaying);
@@ -166,6 +173,7 @@ public class JobTests {
 		MainScene scene = Stage(0, 2, 4, 2);
 		Host.Frame();
 		scene.game.nextButton();
+		Host.Frame();
 		Assert.Equal(2, PlayerPrefs.GetInt("loadLevel"));
 		Assert.Equal("Main", Application.loadedLevelName);
 	}
@@ -195,6 +203,7 @@ public class JobTests {
 		music.AddComponent<MusicController>();
 		Host.Frame();
 		Application.LoadLevel("Main");
+		Host.Frame();
 		GameObject later = new GameObject("Music");
 		later.AddComponent<AudioSource>();
 		later.AddComponent<MusicController>();
@@ -218,9 +227,7 @@ public class JobTests {
 		scene.Place("Keep 1", "Keep", 4, 0, 0.8f, 0.8f);
 		Host.Frame();
 		scene.player.direction = 3;
-		while(ball1.direction == 0) {
-			Host.Frame();
-		}
+		Until(() => ball1.direction != 0);
 		Vector3 before = ball1.transform.position;
 		Host.Frame();
 		Assert.Equal(0.04f, ball1.transform.position.x - before.x, 4);
