@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: this class is the stand-in's own, not the engine's API. It does
 // the host's part: runs one frame at a time, sets the screen and the input for the next frame,
 // records what the scripts ask of the device, and clears everything between runs.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;

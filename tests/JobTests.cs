@@ -37,7 +37,8 @@ public class JobTests {
 	}
 
 	internal static void Near(Vector3 expected, Vector3 actual) {
-		Assert.True((expected - actual).x * (expected - actual).x + (expected - actual).y * (expected - actual).y + (expected - actual).z * (expected - actual).z < 1e-6f, expected + " != " + actual);
+		Vector3 d = expected - actual;
+		Assert.True(d.x * d.x + d.y * d.y + d.z * d.z < 1e-6f, expected + " != " + actual);
 	}
 
 	[Fact]
