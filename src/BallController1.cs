@@ -54,14 +54,14 @@ public class BallController1 : MonoBehaviour {
 
 		// Hop to the wall
 		else if(fly == true){
-			// Both loops run inside one FixedUpdate, so the scale change toward endScale finishes
-			// in a single physics step.
-			while(t < 0.5f) {
+			// One step of the scale change toward endScale for each FixedUpdate: t reaches 1 over
+			// the 1 s flight.
+			if(t < 0.5f) {
 				t += Time.deltaTime;
 				transform.localScale = Vector3.Lerp(startScale, endScale, t);
 			}
 
-			while(t >= 0.5f && t < 1) {
+			else if(t >= 0.5f && t < 1) {
 				t += Time.deltaTime;
 				transform.localScale = Vector3.Lerp(startScale, endScale, t);
 			}
@@ -163,7 +163,10 @@ public class BallController1 : MonoBehaviour {
 		// Vector3 == compares with a small tolerance, so the positions only need to be nearly
 		// equal.
 		if(direction == 0 && other.tag == "Player" && transform.position == other.transform.position || other.tag == "Enemy" && transform.position == other.transform.position) {
-			other.transform.position = other.GetComponent<PlayerController>().oldPosition;
+			// An enemy has no PlayerController, so only a player is moved back.
+			if(other.GetComponent<PlayerController>()) {
+				other.transform.position = other.GetComponent<PlayerController>().oldPosition;
+			}
 			Debug.Log ("Is this what happends?");
 		}
 	}
@@ -175,5 +178,7 @@ public class BallController1 : MonoBehaviour {
 
 	void stopFly() {
 		fly = false;
+		t = 0;
+		transform.localScale = startScale;
 	}
 }

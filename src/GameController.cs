@@ -104,7 +104,7 @@ public class GameController : MonoBehaviour {
 			panelGameBtns.transform.localPosition = new Vector3(-1000,-1000,1000);
 			panelWinBtns.transform.localPosition = new Vector3(0,0,panelWinBtns.transform.localPosition.z);
 			// Moves 10% of the remaining distance each frame.
-			panelGoal.transform.localPosition = Vector3.Lerp(panelGoal.transform.position, panelTarget.transform.localPosition, 0.1f);
+			panelGoal.transform.localPosition = Vector3.Lerp(panelGoal.transform.localPosition, panelTarget.transform.localPosition, 0.1f);
 		}
 
 	}

@@ -195,6 +195,9 @@ public class RuleTests {
 		new GameObject("Win").AddComponent<GUIText>().tag = "Respawn";
 		BallController1 down = scene.Place("Ball 1", "Untagged", 1, 0, 0.8f, 0.8f).AddComponent<BallController1>();
 		BallController1 up = scene.Place("Ball 2", "Untagged", 3, 4, 0.8f, 0.8f).AddComponent<BallController1>();
+		// A ball resting on an enemy, which has no PlayerController.
+		scene.Place("Ball 3", "Untagged", 2, 0, 0.8f, 0.8f).AddComponent<BallController1>();
+		scene.Place("Enemy", "Enemy", 2, 0, 0.8f, 0.8f);
 		Host.Frame();
 		down.direction = 4;
 		up.direction = 2;
@@ -204,8 +207,10 @@ public class RuleTests {
 		JobTests.Frames(49);
 		Assert.True(up.fly);
 		JobTests.Near(at, up.transform.position);
-		JobTests.Near(new Vector3(3, 3, 3), up.transform.localScale);
+		JobTests.Near(new Vector3(2.96f, 2.96f, 2.96f), up.transform.localScale);
 		Host.Frame();
 		Assert.False(up.fly);
+		JobTests.Near(Vector3.one, up.transform.localScale);
+		Assert.Equal(0, up.t);
 	}
 }
