@@ -53,7 +53,7 @@ public class BallController : MonoBehaviour {
 	void Start () {
 		// The inspector speed is scaled by the saved "speed" setting. If that key is missing,
 		// GetFloat returns 0 and the ball cannot move.
-		ballSpeed = ballSpeed*1*PlayerPrefs.GetFloat("speed");
+		ballSpeed = ballSpeed*PlayerPrefs.GetFloat("speed");
 
 		// level and stage form the PlayerPrefs key for stars, so they must be read before win()
 		// can run.
@@ -144,7 +144,6 @@ public class BallController : MonoBehaviour {
 			// Wall collision
 			if(direction == 2 && freeUp == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// This is the landing y for a hop through the top wall: screen y = pixelUnit / 2 +
 				// 1.37 * pixelUnit. With pixelUnit = 100 that is 187 px, converted to world y.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(0, pixelUnit-(pixelUnit / 2) + (pixelUnit * 1.37f), gameController.camera.nearClipPlane)).y;
@@ -162,7 +161,6 @@ public class BallController : MonoBehaviour {
 
 			else if(direction == 4 && freeDown == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// For the bottom wall, the landing is 4.5 * pixelUnit + 1.37 * pixelUnit. With
 				// pixelUnit = 100 that is 587 px, the opposite edge from the top case.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(0, 5*pixelUnit-(pixelUnit / 2) + (pixelUnit * 1.37f), gameController.camera.nearClipPlane)).y;
@@ -179,7 +177,6 @@ public class BallController : MonoBehaviour {
 			
 			else if(direction == 1 && freeLeft == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// For the left wall, the ball lands at screen x 4.5 * pixelUnit (450 px when
 				// pixelUnit = 100), on the right side.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(5*pixelUnit-(pixelUnit / 2), 0, gameController.camera.nearClipPlane)).x;
@@ -196,7 +193,6 @@ public class BallController : MonoBehaviour {
 		
 			else if(direction == 3 && freeRight == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// For the right wall, the ball lands at screen x pixelUnit / 2 (50 px when
 				// pixelUnit = 100), on the left side.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(pixelUnit-(pixelUnit / 2), 0, gameController.camera.nearClipPlane)).x;
@@ -281,8 +277,8 @@ public class BallController : MonoBehaviour {
 	void stopFly() {
 		fly = false;
 		t = 0;
-		float camera = gameController.GetComponent<StageGenerator>().cameraUnit;
-		transform.localScale = new Vector3(camera, camera, 1);
+		float cameraUnit = gameController.GetComponent<StageGenerator>().cameraUnit;
+		transform.localScale = new Vector3(cameraUnit, cameraUnit, 1);
 		collider2D.enabled = true;
 	}
 

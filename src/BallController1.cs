@@ -105,7 +105,7 @@ public class BallController1 : MonoBehaviour {
 			}
 		
 			else if(direction == 3) {
-				transform.position = new Vector3(-0, transform.position.y, 0);
+				transform.position = new Vector3(0, transform.position.y, 0);
 			}
 		}
 

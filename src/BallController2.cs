@@ -105,7 +105,6 @@ public class BallController2 : MonoBehaviour {
 			// Wall collision
 			if(direction == 2 && freeUp == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// The landing y for the top wall is pixelUnit / 2 + 1.37 * pixelUnit in screen
 				// pixels.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(0, pixelUnit-(pixelUnit / 2) + (pixelUnit * 1.37f), gameController.camera.nearClipPlane)).y;
@@ -122,7 +121,6 @@ public class BallController2 : MonoBehaviour {
 
 			else if(direction == 4 && freeDown == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// The landing y for the bottom wall is 4.5 * pixelUnit + 1.37 * pixelUnit in
 				// screen pixels.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(0, 5*pixelUnit-(pixelUnit / 2) + (pixelUnit * 1.37f), gameController.camera.nearClipPlane)).y;
@@ -139,7 +137,6 @@ public class BallController2 : MonoBehaviour {
 			
 			else if(direction == 1 && freeLeft == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// The landing x for the left wall is 4.5 * pixelUnit in screen pixels.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(5*pixelUnit-(pixelUnit / 2), 0, gameController.camera.nearClipPlane)).x;
 				startPosition = transform.position;
@@ -155,7 +152,6 @@ public class BallController2 : MonoBehaviour {
 		
 			else if(direction == 3 && freeRight == true) {
 				float pixelUnit = gameController.GetComponent<StageGenerator>().pixelUnit;
-				float temp = gameController.GetComponent<StageGenerator>().pixelUnit * 1.37f;
 				// The landing x for the right wall is pixelUnit / 2 in screen pixels.
 				float animationMove = gameController.camera.ScreenToWorldPoint(new Vector3(pixelUnit-(pixelUnit / 2), 0, gameController.camera.nearClipPlane)).x;
 				startPosition = transform.position;
@@ -208,8 +204,8 @@ public class BallController2 : MonoBehaviour {
 	void stopFly() {
 		fly = false;
 		t = 0;
-		float camera = gameController.GetComponent<StageGenerator>().cameraUnit;
-		transform.localScale = new Vector3(camera, camera, 1);
+		float cameraUnit = gameController.GetComponent<StageGenerator>().cameraUnit;
+		transform.localScale = new Vector3(cameraUnit, cameraUnit, 1);
 		collider2D.enabled = true;
 	}
 
