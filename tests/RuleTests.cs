@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on.
+/// The rules, branches and error paths that the game rests on.
 /// </summary>
 public class RuleTests {
 
@@ -34,13 +34,13 @@ public class RuleTests {
 		Host.Frame();
 		Assert.True(Host.quit);
 		landing.settings();
-		JobTests.Frames(50);
+		GameTests.Frames(50);
 		Assert.Equal("Settings", Application.loadedLevelName);
 
 		landing = new GameObject("Landing").AddComponent<LandingController>();
 		Host.Frame();
 		landing.tournament();
-		JobTests.Frames(50);
+		GameTests.Frames(50);
 		Assert.Equal("TournamentSheet", Application.loadedLevelName);
 	}
 
@@ -62,16 +62,16 @@ public class RuleTests {
 
 	[Fact]
 	public void BannerStaysHiddenBeforeTheLastStage() {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		PlayerPrefs.SetInt("levelNumber", 10);
 		PlayerPrefs.SetInt("loadLevel", 9);
 		Host.Frame();
-		JobTests.Near(new Vector3(0, -1000, 0), scene.game.fakeBanner.localPosition);
+		GameTests.Near(new Vector3(0, -1000, 0), scene.game.fakeBanner.localPosition);
 	}
 
 	[Fact]
 	public void ShortSwipeOrSwipeWhileTheBallMovesCountsNoPass() {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		Host.Frame();
 		scene.Swipe(scene.player.transform, 0.25f, 0);
 		Assert.Equal(0, scene.game.numPasses);
@@ -84,20 +84,20 @@ public class RuleTests {
 
 	[Fact]
 	public void PlayerSnapsBackFromAWallToItsCheckpointAndFromABlockedBall() {
-		MainScene scene = JobTests.Stage(1, 2, 4, 2);
+		MainScene scene = GameTests.Stage(1, 2, 4, 2);
 		GameObject checkPoint = scene.Place("CheckPoint", "CheckPoint", 1, 3, 0.2f, 0.2f);
 		GameObject sensor = scene.Place("Sensor", "CollisionTester", 2.3f, 2, 0.5f, 0.8f);
 		sensor.AddComponent<CollisionTester>().type = 1;
 		Vector3 ballStart = scene.ball.transform.position;
 		scene.Swipe(scene.player.transform, 0, 1);
-		JobTests.Near(checkPoint.transform.position, scene.player.transform.position);
+		GameTests.Near(checkPoint.transform.position, scene.player.transform.position);
 		Assert.Equal(0, scene.player.direction);
 
 		scene.player.transform.position = scene.World(1, 2);
 		scene.player.lastPosition = scene.World(1, 2);
 		scene.Swipe(scene.player.transform, 1, 0);
-		JobTests.Near(scene.World(1, 2), scene.player.transform.position);
-		JobTests.Near(ballStart, scene.ball.transform.position);
+		GameTests.Near(scene.World(1, 2), scene.player.transform.position);
+		GameTests.Near(ballStart, scene.ball.transform.position);
 		Assert.Equal(0, scene.ball.direction);
 		Assert.Equal(2, scene.game.numPasses);
 	}
@@ -106,7 +106,7 @@ public class RuleTests {
 	[InlineData("Enemy", 0)]
 	[InlineData("Player", -5)]
 	public void BallRunningIntoAnEnemyOrAStandingPlayerGoesBackToItsCheckpoint(string blocker, float z) {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		scene.keep.transform.position = scene.World(4, 4);
 		GameObject checkPoint = scene.Place("CheckPoint", "CheckPoint", 3, 2, 0.2f, 0.2f);
 		GameObject other = scene.Place(blocker, blocker, 4, 2, 0.8f, 0.8f);
@@ -118,7 +118,7 @@ public class RuleTests {
 		scene.ball.direction = 3;
 		scene.Settle();
 		Assert.Equal(0, scene.ball.direction);
-		JobTests.Near(new Vector3(checkPoint.transform.position.x, checkPoint.transform.position.y, z), scene.ball.transform.position);
+		GameTests.Near(new Vector3(checkPoint.transform.position.x, checkPoint.transform.position.y, z), scene.ball.transform.position);
 	}
 
 	[Theory]
@@ -129,7 +129,7 @@ public class RuleTests {
 	[InlineData(21, 3, 1, 3)]
 	[InlineData(12, 2, 3, 3)]
 	public void StarsByPassesAndOnlyABetterResultIsStored(int passes, int stored, int earned, int kept) {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		if(stored > 0) {
 			PlayerPrefs.SetInt("stars1-1", stored);
 		}
@@ -137,7 +137,7 @@ public class RuleTests {
 		scene.game.numPasses = passes;
 		scene.player.direction = 3;
 		scene.Settle();
-		JobTests.Frames(50);
+		GameTests.Frames(50);
 		Assert.Equal(kept, PlayerPrefs.GetInt("stars1-1"));
 		for(int i = 0; i < 3; i++) {
 			Assert.Equal(i < earned ? "game_star_pass" : "game_star", scene.game.stars[i].GetComponent<UISprite>().spriteName);
@@ -149,7 +149,7 @@ public class RuleTests {
 	[InlineData(14, "Menu2")]
 	[InlineData(15, "TournamentSheet")]
 	public void NextButtonOnTheLastStageNeedsFifteenStars(int stars, string level) {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		PlayerPrefs.SetInt("loadLevel", 10);
 		for(int j = 1; j <= 7; j++) {
 			PlayerPrefs.SetInt("stars1-" + j, 2);
@@ -163,7 +163,7 @@ public class RuleTests {
 
 	[Fact]
 	public void OtherStageButtonsAndEscape() {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		Host.KeyDown(KeyCode.Escape);
 		Host.Frame();
 		Assert.Equal("Menu2", Application.loadedLevelName);
@@ -181,17 +181,17 @@ public class RuleTests {
 	[InlineData("Collider left", -1, 2, -0.6f, 2, 4, 2)]
 	[InlineData("Collider right", 5, 2, 4.6f, 2, 0, 2)]
 	public void SensorTouchingAColliderWallMovesToTheFarEdge(string wall, float wallColumn, float wallRow, float column, float row, float toColumn, float toRow) {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		scene.Place(wall, "ColliderWall", wallColumn, wallRow, 1, 1);
 		GameObject sensor = scene.Place("Sensor", "CollisionTester", column, row, 0.5f, 0.5f);
 		sensor.AddComponent<CollisionTester>();
 		Host.Frame();
-		JobTests.Near(scene.World(toColumn, toRow), sensor.transform.position);
+		GameTests.Near(scene.World(toColumn, toRow), sensor.transform.position);
 	}
 
 	[Fact]
 	public void FirstBallVariantMovesToFixedPlacesAndFliesThroughTheTopWall() {
-		MainScene scene = JobTests.Stage(0, 2, 4, 2);
+		MainScene scene = GameTests.Stage(0, 2, 4, 2);
 		new GameObject("Win").AddComponent<GUIText>().tag = "Respawn";
 		BallController1 down = scene.Place("Ball 1", "Untagged", 1, 0, 0.8f, 0.8f).AddComponent<BallController1>();
 		BallController1 up = scene.Place("Ball 2", "Untagged", 3, 4, 0.8f, 0.8f).AddComponent<BallController1>();
@@ -201,16 +201,16 @@ public class RuleTests {
 		Host.Frame();
 		down.direction = 4;
 		up.direction = 2;
-		JobTests.Until(() => up.fly);
-		JobTests.Near(new Vector3(scene.World(1, 0).x, 1, 0), down.transform.position);
+		GameTests.Until(() => up.fly);
+		GameTests.Near(new Vector3(scene.World(1, 0).x, 1, 0), down.transform.position);
 		Vector3 at = up.transform.position;
-		JobTests.Frames(49);
+		GameTests.Frames(49);
 		Assert.True(up.fly);
-		JobTests.Near(at, up.transform.position);
-		JobTests.Near(new Vector3(2.96f, 2.96f, 2.96f), up.transform.localScale);
+		GameTests.Near(at, up.transform.position);
+		GameTests.Near(new Vector3(2.96f, 2.96f, 2.96f), up.transform.localScale);
 		Host.Frame();
 		Assert.False(up.fly);
-		JobTests.Near(Vector3.one, up.transform.localScale);
+		GameTests.Near(Vector3.one, up.transform.localScale);
 		Assert.Equal(0, up.t);
 	}
 }

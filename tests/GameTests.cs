@@ -5,11 +5,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test for each job of shared/JOBS.md, on scenes built as the example builds them.
+/// One test for each thing the game does, on scenes built as the example builds them.
 /// </summary>
-public class JobTests {
+public class GameTests {
 
-	public JobTests() {
+	public GameTests() {
 		Host.Reset();
 		Host.SetScreen(722, 1280);
 	}
